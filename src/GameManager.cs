@@ -147,7 +147,7 @@ public class GameManager : MonoBehaviour
         TransportLayer.AdManager.OnRewardedVideoShowEvent += AdUtilities.HandleRewardedAdShow;
         
         TransportLayer.AppTrackingManager.OnInitialized += HandleAppTrackingInitialize;
-        SessionCounter.OnSessionCountChanged += HandleSessionChange;
+        Utils.OnSessionCountChanged += HandleSessionChange;
 
         
         // Guards against starting a second per-minute session timer.

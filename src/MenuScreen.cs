@@ -67,7 +67,7 @@ public class MenuScreen : UIScreen
         EventParticle.SetActive(false);
         // The session counter resets the interstitial cadence, so the first menu visit of a new
         // session can show an ad right away.
-        SessionCounter.OnSessionCountChanged += HandleSessionChange;
+        Utils.OnSessionCountChanged += HandleSessionChange;
         // -1 marks that no interstitial has been counted yet this session, and CanShowAd treats it
         // as the first show.
         intCurrentSessionIndex = -1;
@@ -145,6 +145,8 @@ public class MenuScreen : UIScreen
         CurrencyPanel.onClick.AddListener(OpenAchievementScreen);
         ShareButton.onClick.AddListener(ShareGame);
         TutorialBigButton.onClick.AddListener(HandleTutorialButton);
+        TutorialSmallButton.onClick.AddListener(HandleTutorialButton);
+        RateButton.onClick.AddListener(RatePopup.Instance.ShowPopup);
         NoAds.onClick.AddListener(Handle_NoAdsButton);
         RestoreIAP.onClick.AddListener(Handle_RestorePurchaseButton);
         nameField.onValueChanged.AddListener(NameValueChanged);
@@ -226,7 +228,7 @@ public class MenuScreen : UIScreen
         AchievementSystem.OnAchievementUnlocked += Handle_AchievementUnlock;
 
         // Show RateUs Popup
-        if (SessionCounter.ConsecutiveDayCount >= 2 && GameManager.Instance.firstGamePlayed == true && RatePopup.instance.CanShowRate())
+        if (Utils.ConsecutiveDayCount >= 2 && GameManager.Instance.firstGamePlayed == true && RatePopup.instance.CanShowRate())
         {
             RatePopup.Instance.ShowPopup();
         }

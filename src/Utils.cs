@@ -213,8 +213,30 @@ public class Utils : MonoBehaviour
         private set
         {
 			PlayerPrefs.SetInt("AppSessionCount", value);
+            CountConsecutiveDay();
             if (OnSessionCountChanged != null) OnSessionCountChanged();
         }
+    }
+
+    /// <summary>
+    /// Days in a row with a session: a session on the same day keeps it, on the next day adds
+    /// one, after a gap starts again at 1.
+    /// </summary>
+    public static int ConsecutiveDayCount
+    {
+        get { return PlayerPrefs.GetInt("ConsecutiveDayCount", 0); }
+        private set { PlayerPrefs.SetInt("ConsecutiveDayCount", value); }
+    }
+
+    private static void CountConsecutiveDay()
+    {
+        int today = (int) (DateTime.Today.Ticks / TimeSpan.TicksPerDay);
+        int lastDay = PlayerPrefs.GetInt("LastSessionDay", 0);
+        if (today == lastDay + 1)
+            ConsecutiveDayCount++;
+        else if (today != lastDay)
+            ConsecutiveDayCount = 1;
+        PlayerPrefs.SetInt("LastSessionDay", today);
     }
 
     /// <summary>

@@ -1,0 +1,8 @@
+namespace DalraVo.Achievement
+{
+    public enum AchievementStatus
+    {
+        Locked,
+        Unlocked
+    }
+}

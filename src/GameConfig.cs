@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class GameConfig
+{
+    public InterstitialConfig interstitialConfig = new InterstitialConfig();
+}

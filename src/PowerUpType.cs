@@ -1,0 +1,7 @@
+public enum PowerUpType
+{
+    Speed,
+    Shield,
+    Damage,
+    Magnet
+}

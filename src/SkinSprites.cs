@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SkinSprites
+{
+    public string name;
+    public Sprite body;
+}

@@ -1,0 +1,10 @@
+public enum UIScreenType
+{
+    Menu,
+    Game,
+    Loading,
+    Result,
+    Tutorial,
+    Achievement,
+    Skins
+}

@@ -1,0 +1,3 @@
+public class YetiManager : BasePool<YetiManager>
+{
+}
