@@ -31,6 +31,7 @@ namespace DalraVo.TransportLayer
         private void Awake()
         {
             instance = this;
+            AdManager.Initialize();
         }
 
         private void Start()
@@ -60,6 +61,13 @@ namespace DalraVo.TransportLayer
         {
             private static readonly HashSet<string> ready = new HashSet<string>();
             private static bool interstitialDisabled;
+
+            // A new run of the SDK: no ad loaded, none disabled.
+            internal static void Initialize()
+            {
+                ready.Clear();
+                interstitialDisabled = false;
+            }
 
             public static event Action<string, string, AdResult> OnInterstitialShowEvent;
             public static event Action<string, string, AdResult> OnRewardedVideoShowEvent;

@@ -55,8 +55,8 @@ namespace UnityEngine
             RemoteSettings.RaiseUpdated();
         }
 
-        // Destroys every object and clears every static event, as a new run of the player would
-        // start without them; PlayerPrefs stay.
+        // Destroys every object, clears every static event and remote setting, as a new run of the
+        // player would start without them; PlayerPrefs stay.
         public static void UnloadScene()
         {
             foreach (var go in GameObject.all.Where(g => g.transform.parent == null).ToList()) go.DestroyTree();
@@ -64,6 +64,7 @@ namespace UnityEngine
             foreach (var type in typeof(Engine).Assembly.GetTypes())
                 foreach (var ev in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                     type.GetField(ev.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+            RemoteSettings.values.Clear();
             Time.Reset();
         }
 

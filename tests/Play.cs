@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game is full of statics: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the example does and types its commands.
+/// </summary>
+public static class Play
+{
+    /// <summary>
+    /// A start of the app; fresh clears the saved PlayerPrefs first.
+    /// </summary>
+    public static string Launch(bool fresh = true)
+    {
+        Engine.UnloadScene();
+        if (fresh) PlayerPrefs.DeleteAll();
+        return Capture(() =>
+        {
+            Scene.Build();
+            Engine.Step();
+        });
+    }
+
+    /// <summary>
+    /// Types the commands at the example's prompt and returns what the game printed.
+    /// </summary>
+    public static string Do(params string[] commands)
+    {
+        return Capture(() =>
+        {
+            foreach (var command in commands) Program.Run(command);
+        });
+    }
+
+    private static string Capture(Action action)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+}
