@@ -19,13 +19,15 @@ namespace UnityEngine
 
         public static void Step()
         {
-            var behaviours = Live();
-            foreach (var mb in behaviours.Where(b => !b.lifeStarted && Runs(b)).ToList())
-            {
-                mb.lifeStarted = true;
-                mb.Call("Start");
-            }
-            foreach (var mb in behaviours.Where(b => b.lifeStarted && Runs(b))) mb.Call("Update");
+            // Behaviours enabled by a Start get their Start in the same frame.
+            List<MonoBehaviour> starting;
+            while ((starting = Live().Where(b => !b.lifeStarted && Runs(b)).ToList()).Count > 0)
+                foreach (var mb in starting.Where(Runs))
+                {
+                    mb.lifeStarted = true;
+                    mb.Call("Start");
+                }
+            foreach (var mb in Live().Where(b => b.lifeStarted && Runs(b))) mb.Call("Update");
             Coroutine.Resume(false);
             drawing.Clear();
             foreach (var mb in Live().Where(Runs)) mb.Call("OnGUI");
