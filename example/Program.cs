@@ -105,7 +105,7 @@ public static class Program
             if (slider != null) Console.WriteLine("  slider " + o.name + ": " + slider.value.ToString("0.#") + "/" + slider.maxValue);
             if (field != null) Console.WriteLine("  field " + o.name + ": " + field.text);
             if (animator != null && animator.state != null) Console.WriteLine("  animator " + o.name + ": " + animator.state);
-            if (sprite != null && sprite.sprite != null) Console.WriteLine("  sprite " + o.name + ": " + sprite.sprite.name + " at " + o.transform.position);
+            if (sprite != null && sprite.sprite != null) Console.WriteLine("  sprite " + o.name + ": " + sprite.sprite.name);
         }
         foreach (var drawn in Engine.Drawn) Console.WriteLine("  drew " + drawn);
     }

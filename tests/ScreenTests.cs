@@ -39,9 +39,7 @@ public class ScreenTests
     [Fact]
     public void MenuButtonsOpenTheirScreensAndServices()
     {
-        Play.Launch();
-        TutorialScreen.TutorialShowed = true;
-        Play.Launch(fresh: false);
+        Play.LaunchToMenu();
         Play.Do("type nameField Ann");
         Assert.Equal("Ann", Values.Instance.PlayerName);
 
@@ -67,9 +65,7 @@ public class ScreenTests
     [InlineData("TutorialSmallButton")]
     public void TutorialFromMenuReturnsToMenuWhileFromPlayStartsMatch(string tutorialButton)
     {
-        Play.Launch();
-        TutorialScreen.TutorialShowed = true;
-        Play.Launch(fresh: false);
+        Play.LaunchToMenu();
         Play.Do("click " + tutorialButton);
         Assert.Equal(0, TutorialScreen.from);
         Play.Do("click OkButton");
