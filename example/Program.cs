@@ -98,14 +98,15 @@ public static class Program
             var field = o.GetComponent<InputField>();
             var animator = o.GetComponent<Animator>();
             var sprite = o.GetComponent<SpriteRenderer>();
+            string name = o.transform.parent != null ? o.transform.parent.name + "/" + o.name : o.name;
             string spriteName = image != null && image.sprite != null ? " [" + image.sprite.name + "]" : "";
-            if (button != null) Console.WriteLine("  button " + o.name + spriteName + (button.IsInteractable() ? "" : " (not interactable)"));
-            else if (spriteName != "") Console.WriteLine("  image " + o.name + spriteName + (image.enabled ? "" : " (off)"));
-            if (text != null) Console.WriteLine("  text " + o.name + ": " + text.text);
-            if (slider != null) Console.WriteLine("  slider " + o.name + ": " + slider.value.ToString("0.#") + "/" + slider.maxValue);
-            if (field != null) Console.WriteLine("  field " + o.name + ": " + field.text);
-            if (animator != null && animator.state != null) Console.WriteLine("  animator " + o.name + ": " + animator.state);
-            if (sprite != null && sprite.sprite != null) Console.WriteLine("  sprite " + o.name + ": " + sprite.sprite.name);
+            if (button != null) Console.WriteLine("  button " + name + spriteName + (button.IsInteractable() ? "" : " (not interactable)"));
+            else if (image != null) Console.WriteLine("  image " + name + spriteName + (image.enabled ? "" : " (off)"));
+            if (text != null) Console.WriteLine("  text " + name + ": " + text.text);
+            if (slider != null) Console.WriteLine("  slider " + name + ": " + slider.value.ToString("0.#") + "/" + slider.maxValue);
+            if (field != null) Console.WriteLine("  field " + name + ": " + field.text);
+            if (animator != null && animator.state != null) Console.WriteLine("  animator " + name + ": " + animator.state);
+            if (sprite != null && sprite.sprite != null) Console.WriteLine("  sprite " + name + ": " + sprite.sprite.name);
         }
         foreach (var drawn in Engine.Drawn) Console.WriteLine("  drew " + drawn);
     }

@@ -17,9 +17,10 @@ public class MatchTests
     {
         Play.LaunchToMenu();
         Play.Do("type nameField Ann");
-        Play.Match();
+        Assert.Contains("Bots: 9 spawned", Play.Match());
         Assert.Equal(UIScreenType.Game, Screens.CurrentScreenType);
-        Assert.Equal("10", Screens.gameScreen.AliveCountText.text);
+        Assert.Equal(1 + AIManager.Instance.aiCountOnField, Game.PlayerCount);
+        Assert.Equal(Game.PlayerCount.ToString(), Screens.gameScreen.AliveCountText.text);
         Assert.Equal("ClassicGround", Game.MapSprite.sprite.name);
         var player = Game.playerCharacter;
         Assert.Equal("Ann", player.NameText.text);
@@ -46,13 +47,14 @@ public class MatchTests
         var bots = Active("BotsItem");
         foreach (var bot in bots) bot.transform.position = new Vector3(0, 0, 0);
         bots[0].transform.position = bots[1].transform.position = new Vector3(0, 30, 0);
+        int left = Game.PlayerCount - 2;
         Play.Do("wait 0.1");
-        Assert.Equal(8, Game.PlayerCount);
-        Assert.Equal(7, AIManager.Instance.aiCountOnField);
+        Assert.Equal(left, Game.PlayerCount);
+        Assert.Equal(left - 1, AIManager.Instance.aiCountOnField);
 
         Play.Lose();
-        Assert.Equal(8, ScoreManager.LastRank);
-        Assert.Equal(7, Game.PlayerCount);
+        Assert.Equal(left, ScoreManager.LastRank);
+        Assert.Equal(left - 1, Game.PlayerCount);
         Assert.False(Game.playerCharacter.IsAlive);
         Assert.Equal(UIScreenType.Result, Screens.CurrentScreenType);
     }
@@ -89,8 +91,9 @@ public class MatchTests
         Assert.Equal(0.01f, ScoreManager.BestVictoryTime);
 
         Play.Match();
+        int count = Game.PlayerCount;
         Play.Lose();
-        Assert.Equal(10, ScoreManager.LastRank);
+        Assert.Equal(count, ScoreManager.LastRank);
         Assert.Equal(1, ScoreManager.BestRank);
     }
 
