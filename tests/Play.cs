@@ -17,6 +17,7 @@ public static class Play
     public static string Launch(bool fresh = true)
     {
         Engine.UnloadScene();
+        AdUtilities.LastAdShowTime = 0;
         if (fresh) PlayerPrefs.DeleteAll();
         return Capture(() =>
         {

@@ -32,6 +32,7 @@ namespace DalraVo.TransportLayer
         {
             instance = this;
             AdManager.Initialize();
+            NotificationManager.initialized = false;
         }
 
         private void Start()
