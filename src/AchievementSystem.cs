@@ -26,25 +26,22 @@ namespace DalraVo.Achievement
                 instance = this;
             }
 
-            if (Achievements.Count == 0)
-            {
-                AddChain(AchievementType.TotalPlayTime, "Play for {0} minutes", 10, 60, 180);
-                AddChain(AchievementType.TotalStarCount, "Own {0} stars", 5, 20, 50);
-                AddChain(AchievementType.TotalVictories, "Win {0} matches", 1, 5, 20);
-                AddChain(AchievementType.BestKillCount, "Kill {0} enemies in one match", 3, 6, 9);
-                AddChain(AchievementType.BestVictoryTime, "Win in less than {0} seconds", 150, 120, 100);
-                AddChain(AchievementType.SecondPlace, "Finish second {0} times", 1, 5, 20);
-                AddChain(AchievementType.ThirdPlace, "Finish third {0} times", 1, 5, 20);
-                AddChain(AchievementType.TotalKillCount, "Kill {0} enemies", 10, 50, 200);
-                AddChain(AchievementType.TotalVictoriesOnSnow, "Win {0} matches on snow", 1, 5, 20);
-                AddChain(AchievementType.PlayEasterEvent, "Play the Easter event {0} times", 1, 5, 20);
-                AddChain(AchievementType.TotalEasterEgg, "Collect {0} Easter eggs", 10, 50, 200);
-                AddChain(AchievementType.TotalGoldenEgg, "Collect {0} golden eggs", 1, 5, 20);
-                AddChain(AchievementType.TotalCandyCount, "Collect {0} candies", 10, 50, 200);
-                AddChain(AchievementType.TotalZombieKillCount, "Kill {0} zombies", 10, 50, 200);
-                AddChain(AchievementType.TotalYetiCatch, "Catch {0} yetis", 1, 5, 20);
-                AddChain(AchievementType.CollectWinterSkin, "Collect {0} winter skins", 1, 2, 3);
-            }
+            AddChain(AchievementType.TotalPlayTime, "Play for {0} minutes", 10, 60, 180);
+            AddChain(AchievementType.TotalStarCount, "Own {0} stars", 5, 20, 50);
+            AddChain(AchievementType.TotalVictories, "Win {0} matches", 1, 5, 20);
+            AddChain(AchievementType.BestKillCount, "Kill {0} enemies in one match", 3, 6, 9);
+            AddChain(AchievementType.BestVictoryTime, "Win in less than {0} seconds", 150, 120, 100);
+            AddChain(AchievementType.SecondPlace, "Finish second {0} times", 1, 5, 20);
+            AddChain(AchievementType.ThirdPlace, "Finish third {0} times", 1, 5, 20);
+            AddChain(AchievementType.TotalKillCount, "Kill {0} enemies", 10, 50, 200);
+            AddChain(AchievementType.TotalVictoriesOnSnow, "Win {0} matches on snow", 1, 5, 20);
+            AddChain(AchievementType.PlayEasterEvent, "Play the Easter event {0} times", 1, 5, 20);
+            AddChain(AchievementType.TotalEasterEgg, "Collect {0} Easter eggs", 10, 50, 200);
+            AddChain(AchievementType.TotalGoldenEgg, "Collect {0} golden eggs", 1, 5, 20);
+            AddChain(AchievementType.TotalCandyCount, "Collect {0} candies", 10, 50, 200);
+            AddChain(AchievementType.TotalZombieKillCount, "Kill {0} zombies", 10, 50, 200);
+            AddChain(AchievementType.TotalYetiCatch, "Catch {0} yetis", 1, 5, 20);
+            AddChain(AchievementType.CollectWinterSkin, "Collect {0} winter skins", 1, 2, 3);
         }
 
         private void AddChain(AchievementType type, string description, params int[] targets)

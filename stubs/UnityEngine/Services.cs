@@ -76,7 +76,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
@@ -101,7 +100,6 @@ namespace UnityEngine
         private static readonly System.Random random = new System.Random();
 
         public static float Range(float min, float max) => min + (float) random.NextDouble() * (max - min);
-        public static int Range(int min, int max) => random.Next(min, max);
     }
 
     public static class RemoteSettings
