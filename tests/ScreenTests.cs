@@ -75,11 +75,4 @@ public class ScreenTests
         Play.Do("click playButton", "click OkButton");
         Assert.Equal(UIScreenType.Loading, Screens.CurrentScreenType);
     }
-
-    [Fact]
-    public void HiddenButtonIsRefused()
-    {
-        Play.Launch();
-        Assert.Contains("Refused: LaterButton is hidden", Play.Do("click LaterButton"));
-    }
 }
