@@ -10,6 +10,13 @@ public class MatchTests
 {
     private static GameManager Game => GameManager.Instance;
     private static UIScreenController Screens => UIScreenController.Instance;
+    private static void OnlyEventToday(string eventName)
+    {
+        var today = DateTime.Today;
+        ClownEvents.Instance.Events = new List<SpecialEvent> { new SpecialEvent(eventName, today.Month, today.Day, today.Month, today.Day) };
+        ClownEvents.Instance.CheckEvent();
+    }
+
     private static List<GameObject> Active(string name) => Engine.Objects.Where(o => o.name == name && o.activeSelf).ToList();
 
     [Fact]
@@ -101,9 +108,7 @@ public class MatchTests
     public void TodaysEventShowsItsButtonAndEventPlayBuildsItsMapWithCreatures()
     {
         Play.LaunchToMenu();
-        var today = DateTime.Today;
-        ClownEvents.Instance.Events = new List<SpecialEvent> { new SpecialEvent("WinterEvent", today.Month, today.Day, today.Month, today.Day) };
-        ClownEvents.Instance.CheckEvent();
+        OnlyEventToday("WinterEvent");
         var menu = Screens.menuScreen;
         Assert.True(menu.EventButton.gameObject.activeSelf);
         Assert.True(Game.isEventPlayActive);
@@ -149,9 +154,7 @@ public class MatchTests
     public void EventWithNoMapOfItsNamePlaysClassicMap()
     {
         Play.LaunchToMenu();
-        var today = DateTime.Today;
-        ClownEvents.Instance.Events = new List<SpecialEvent> { new SpecialEvent("CarnivalEvent", today.Month, today.Day, today.Month, today.Day) };
-        ClownEvents.Instance.CheckEvent();
+        OnlyEventToday("CarnivalEvent");
         Assert.Contains("Analytics: Season_CarnivalEvent", Play.Do("click playButton", "wait 1"));
         Assert.Equal("ClassicGround", Game.MapSprite.sprite.name);
         Assert.Equal(UIScreenType.Game, Screens.CurrentScreenType);
