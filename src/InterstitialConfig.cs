@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Interstitial pacing: seconds since the last ad, seconds the match lasted, and the menu visits
+/// Interstitial pacing: seconds since the last ad, seconds the match lasted, and the matches
 /// to skip between ads, taken in turn.
 /// </summary>
 [Serializable]

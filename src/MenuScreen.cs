@@ -233,7 +233,7 @@ public class MenuScreen : UIScreen
             RatePopup.Instance.ShowPopup();
         }
 
-        else if (CanShowAd(ScoreManager.LastSurviveTime) && GameManager.Instance.GameFlag == true)
+        else if (GameManager.Instance.GameFlag == true && CanShowAd(ScoreManager.LastSurviveTime))
         {
             GameManager.Instance.GameFlag = false;
 
@@ -298,11 +298,11 @@ public class MenuScreen : UIScreen
     private int intWaitSessionInterval;
     private bool backIsStarted;
     /// <summary>
-    /// Interstitial pacing. The first call after a reset always returns true and waits one visit.
-    /// Later calls count down a gap. When the gap is used up, enough time has passed since the last
-    /// ad, the game lasted long enough and an ad is ready, the index moves round showGaps and the
-    /// next wait becomes that gap + 1. Example: showGaps {2,3} with index 0 moves to index 1 and
-    /// sets a wait of 4, so the next three visits return false.
+    /// Interstitial pacing, called on a menu visit after a match. The first call after a reset
+    /// always returns true and waits one match. Later calls count down a gap. When the gap is used
+    /// up, enough time has passed since the last ad, the game lasted long enough and an ad is ready,
+    /// the index moves round showGaps and the next wait becomes that gap + 1. Example: showGaps
+    /// {2,3} with index 0 moves to index 1 and sets a wait of 4, so the next three matches return false.
     /// </summary>
     private bool CanShowAd(float gameLength)
     {
@@ -476,9 +476,9 @@ public class MenuScreen : UIScreen
         {
             LoadingBackground.color = Color.Lerp(LoadingBackground.color, target, 5 * Time.deltaTime);
 
-            // Stops when alpha reaches 0 or 1 exactly, or when backIsStarted is cleared. Lerp
-            // alone approaches the target without ever settling on it.
-            if (LoadingBackground.color.a == 1 || LoadingBackground.color.a == 0 || !backIsStarted)
+            // Stops when alpha is within 0.01 of 1 or 0, or when backIsStarted is cleared. Lerp
+            // alone approaches the target without ever settling on it, so the color snaps to it.
+            if (LoadingBackground.color.a >= 0.99f || LoadingBackground.color.a <= 0.01f || !backIsStarted)
             {
                 LoadingBackground.color = target;
                 return true;

@@ -26,6 +26,21 @@ public class ScreenTests
     }
 
     [Fact]
+    public void LoadingBackgroundFadesSettleOnTransparentAndOpaque()
+    {
+        Play.LaunchToMenu();
+        var menu = Screens.menuScreen;
+        menu.StartBackgroundLoading(new Color(0.1f, 0.1f, 0.1f, 0));
+        Play.Do("wait 3");
+        Assert.Equal(0, menu.LoadingBackground.color.a);
+        menu.StartBackgroundLoading(new Color(0.1f, 0.1f, 0.1f));
+        Play.Do("wait 0.1");
+        Assert.InRange(menu.LoadingBackground.color.a, 0.1f, 0.9f);
+        Play.Do("wait 3");
+        Assert.Equal(1, menu.LoadingBackground.color.a);
+    }
+
+    [Fact]
     public void LaunchOpensMenuOnceTutorialWasSeen()
     {
         Play.Launch();

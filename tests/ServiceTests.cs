@@ -65,7 +65,7 @@ public class ServiceTests
         Assert.True(MatchShowsInterstitial());
     }
 
-    // A new session's first menu visit may show an ad; later ones count down the gaps.
+    // A new session's first match may show an ad; later matches count down the gaps.
     [Fact]
     public void InterstitialSkipsGapVisitsAndWrapsRoundTheGaps()
     {
