@@ -302,7 +302,8 @@ public class MenuScreen : UIScreen
     /// always returns true and waits one match. Later calls count down a gap. When the gap is used
     /// up, enough time has passed since the last ad, the game lasted long enough and an ad is ready,
     /// the index moves round showGaps and the next wait becomes that gap + 1. Example: showGaps
-    /// {2,3} with index 0 moves to index 1 and sets a wait of 4, so the next three matches return false.
+    /// {2,3} with index 0 moves to index 1 and sets a wait of 4, so the next three matches return
+    /// false.
     /// </summary>
     private bool CanShowAd(float gameLength)
     {
