@@ -29,14 +29,14 @@ public class FirstScreen : MonoBehaviour
 
         GUIStyle style2 = new GUIStyle();
         style2.fontSize = 30;
-		style2.normal.textColor = new Color(1f, 1f, 1f);
+		style2.normal.textColor = Color.white;
 		GUI.Label(new Rect(30, 5, 200, 30), "客服邮箱：support@studio.example",style2);  
 		if (BtnMoreGame2Www.isDone) {
 			if (BtnMoreGame2Texture == null) {
 				BtnMoreGame2Texture = BtnMoreGame2Www.texture;
 			}
 
-			GUI.color = new Color(1f, 1f, 1f, 1f);
+			GUI.color = Color.white;
 			// Button sits at 90% width, half height, square with side 6% of screen width: on 1920
 			// wide that is 115 pixels at x 1728.
 			float x = 0.9f * Screen.width ;

@@ -556,7 +556,7 @@ public class MenuScreen : UIScreen
     {
         GUIStyle bb = new GUIStyle();
         bb.fontSize = 30;
-        bb.normal.textColor = new Color(1.0f, 1.0f, 1.0f);
+        bb.normal.textColor = Color.white;
 
 
         GUI.Label(new Rect(30, 5, 200, 30), "客服邮箱：support@helpdesk.example", bb);
@@ -566,7 +566,7 @@ public class MenuScreen : UIScreen
         if (BtnMoreGame2Www.isDone)
         {
             if (BtnMoreGame2Texture == null) BtnMoreGame2Texture = BtnMoreGame2Www.texture;
-            GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+            GUI.color = Color.white;
             // Position and size are fractions of the screen. Width is also used for height, so the
             // button stays square.
             float _pos_x = 0.900f * Screen.width;
