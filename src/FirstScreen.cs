@@ -27,10 +27,10 @@ public class FirstScreen : MonoBehaviour
     void OnGUI()
     {
 
-        GUIStyle style2 = new GUIStyle();
-        style2.fontSize = 30;
-		style2.normal.textColor = Color.white;
-		GUI.Label(new Rect(30, 5, 200, 30), "客服邮箱：support@studio.example",style2);  
+        GUIStyle labelStyle = new GUIStyle();
+        labelStyle.fontSize = 30;
+		labelStyle.normal.textColor = Color.white;
+		GUI.Label(new Rect(30, 5, 200, 30), "客服邮箱：support@studio.example",labelStyle);  
 		if (BtnMoreGame2Www.isDone) {
 			if (BtnMoreGame2Texture == null) {
 				BtnMoreGame2Texture = BtnMoreGame2Www.texture;

@@ -345,27 +345,27 @@ public class MenuScreen : UIScreen
 
     private void SetAchievementButtonStatus()
     {
-        bool flag;
+        bool showNotification;
 
         // A badge that can be opened takes priority over a collectable achievement reward for the
         // notify icon.
         if (RankingManager.Instance.CanOpenABadge(CurrencyManager.Instance.StarCurrency.TotalAmount))
         {
-            flag = true;
+            showNotification = true;
             achievementNotifyIconImage.sprite = badgeNotifyIcon;
         }
         else if (AchievementSystem.Instance.CanCollectAnyReward())
         {
-            flag = true;
+            showNotification = true;
             achievementNotifyIconImage.sprite = achievementNotifyIcon;
         }
         else
         {
-            flag = false;
+            showNotification = false;
         }
 
-        achievementNotifyIconImage.gameObject.SetActive(flag);
-        achievementNotifyHover.SetActive(flag);
+        achievementNotifyIconImage.gameObject.SetActive(showNotification);
+        achievementNotifyHover.SetActive(showNotification);
     }
 
     private void OpenAchievementScreen()
@@ -554,12 +554,12 @@ public class MenuScreen : UIScreen
 
     private void OnGUI()
     {
-        GUIStyle bb = new GUIStyle();
-        bb.fontSize = 30;
-        bb.normal.textColor = Color.white;
+        GUIStyle labelStyle = new GUIStyle();
+        labelStyle.fontSize = 30;
+        labelStyle.normal.textColor = Color.white;
 
 
-        GUI.Label(new Rect(30, 5, 200, 30), "客服邮箱：support@helpdesk.example", bb);
+        GUI.Label(new Rect(30, 5, 200, 30), "客服邮箱：support@helpdesk.example", labelStyle);
 
         // The more-games icon is drawn only once its streaming-assets load has finished. The
         // texture is cached on first use.
